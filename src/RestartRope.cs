@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// A rope that follows the mouse vertically. Pulling it below maxPos and holding there quits the
 /// game. Releasing it after such a pull restarts the level.
 /// </summary>
-public class RestartLight : MonoBehaviour
+public class RestartRope : MonoBehaviour
 {
     public RectTransform draggedItemRect;
     float offset;
