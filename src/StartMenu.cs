@@ -3,6 +3,8 @@ using UnityEngine.SceneManagement;
 
 public class StartMenu : MonoBehaviour
 {
+    public GameObject creditsScreen;
+
     public void StartGame()
     {
         // Assumes the next scene in build order is the first level.
@@ -11,6 +13,6 @@ public class StartMenu : MonoBehaviour
     
     public void ShowCredits()
     {
-        
+        creditsScreen.SetActive(true);
     }
 }
