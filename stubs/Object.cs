@@ -43,10 +43,6 @@ namespace UnityEngine
                             field.SetValue(pair.Value, value is Object o && map.TryGetValue(o, out Object mapped) ? mapped : value);
                         }
                     }
-                    if (source is Behaviour behaviour)
-                    {
-                        ((Behaviour)pair.Value).enabled = behaviour.enabled;
-                    }
                 }
             }
             clone.transform.position = position;
@@ -163,26 +159,19 @@ namespace UnityEngine
         {
             var clone = new GameObject(name, true) { layer = layer, activeSelf = activeSelf };
             map[this] = clone;
+            clone.transform.localPosition = transform.localPosition;
+            clone.transform.eulerAngles = transform.eulerAngles;
+            clone.transform.localScale = transform.localScale;
+            clone.transform.parent = parent;
+            map[transform] = clone.transform;
             foreach (Component component in components)
             {
-                var copy = component is Transform ? clone.transform : (Component)Activator.CreateInstance(component.GetType(), true);
-                if (copy is Transform t)
+                if (!(component is Transform))
                 {
-                    if (component is RectTransform)
-                    {
-                        clone.Attach(t = new RectTransform());
-                    }
-                    t.localPosition = transform.localPosition;
-                    t.eulerAngles = transform.eulerAngles;
-                    t.localScale = transform.localScale;
-                    t.parent = parent;
-                    copy = t;
-                }
-                else
-                {
+                    var copy = (Component)Activator.CreateInstance(component.GetType(), true);
                     clone.Attach(copy);
+                    map[component] = copy;
                 }
-                map[component] = copy;
             }
             foreach (Transform child in transform.children)
             {
