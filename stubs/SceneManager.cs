@@ -55,14 +55,8 @@ namespace UnityEngine.SceneManagement
             }
             active = pending;
             pending = -1;
-            foreach (GameObject go in Engine.objects.ToArray())
-            {
-                Engine.Kill(go);
-            }
-            Engine.objects.Clear();
-            Engine.behaviours.Clear();
-            Engine.colliders.Clear();
-            Engine.doomed.Clear();
+            Engine.doomed.AddRange(Engine.objects);
+            Engine.DestroyDoomed();
             scenes[active].make();
         }
     }
