@@ -48,9 +48,9 @@ public class EquilibreJauge : MonoBehaviour
     private void Start()
     {
         // lance la file de la fleur
-        StartCoroutine(CoroutineCoordinatorFlower());
+        StartCoroutine("CoroutineCoordinatorFlower");
         // lance la file du shroom
-        StartCoroutine(CoroutineCoordinatorShroom());
+        StartCoroutine("CoroutineCoordinatorShroom");
     }
 
     private void Update()
@@ -61,19 +61,18 @@ public class EquilibreJauge : MonoBehaviour
         if (Mathf.Abs(flowerMask.fillAmount - flowerAmountRequired/maxPlants) <= TestManager.Instance.marge && Mathf.Abs(shroomMask.fillAmount - shroomAmountRequired/maxPlants) <= TestManager.Instance.marge)
         {
             TestManager.Instance.Won();
-            // StopCoroutine here is given a new enumerator, not the one started in Start, so the
-            // running coordinators keep going.
-            StopCoroutine(CoroutineCoordinatorFlower());
-            StopCoroutine(CoroutineCoordinatorShroom());
+            // Stops the coordinators started by name, so the gauges stay as they were at the win.
+            StopCoroutine("CoroutineCoordinatorFlower");
+            StopCoroutine("CoroutineCoordinatorShroom");
         }
     }
 
     public bool CheckValue()
     {
         Vector3 value = TestManager.Instance.equilibreRequis;
-        bool wasF = flowerCount == value.x || flowerCount <= value.x + TestManager.Instance.marge || flowerCount <= value.x - TestManager.Instance.marge;
-        bool wasT = maxPlants - (flowerCount + shroomCount) == value.y || maxPlants - (flowerCount + shroomCount) <= value.y + TestManager.Instance.marge || maxPlants - (flowerCount + shroomCount) <= value.y - TestManager.Instance.marge;
-        bool wasS = shroomCount == value.z || shroomCount <= value.z + TestManager.Instance.marge || shroomCount <= value.z - TestManager.Instance.marge;
+        bool wasF = flowerCount == value.x || flowerCount <= value.x + TestManager.Instance.marge && flowerCount >= value.x - TestManager.Instance.marge;
+        bool wasT = maxPlants - (flowerCount + shroomCount) == value.y || maxPlants - (flowerCount + shroomCount) <= value.y + TestManager.Instance.marge && maxPlants - (flowerCount + shroomCount) >= value.y - TestManager.Instance.marge;
+        bool wasS = shroomCount == value.z || shroomCount <= value.z + TestManager.Instance.marge && shroomCount >= value.z - TestManager.Instance.marge;
         return wasF && wasT && wasS;
     }
     
@@ -215,10 +214,11 @@ public class EquilibreJauge : MonoBehaviour
     {
         SetStartingValue(TestManager.Instance.startValue);
         
-        // Starts a second pair of coordinators, and the ones from Start are still running on the
-        // same queues.
-        StartCoroutine(CoroutineCoordinatorFlower());
-        StartCoroutine(CoroutineCoordinatorShroom());
+        // Stops the running pair of coordinators before starting a new one on the same queues.
+        StopCoroutine("CoroutineCoordinatorFlower");
+        StopCoroutine("CoroutineCoordinatorShroom");
+        StartCoroutine("CoroutineCoordinatorFlower");
+        StartCoroutine("CoroutineCoordinatorShroom");
     }
 
     public Vector2 GetCount()

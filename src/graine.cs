@@ -25,16 +25,19 @@ public class graine : MonoBehaviour
         if (!istransparent)
         {
             Destroy(this.gameObject);
+            enabled = false;
         }
         if (Physics2D.OverlapCircleAll(new Vector2(transform.position.x, transform.position.y), 0.2f, 1 << LayerMask.NameToLayer("light")).Length == 0)
         {
             Destroy(this.gameObject);
+            enabled = false;
         }
         // Within 0.2 units more than two colliders, the seed's own included, means the spot is
         // taken.
         if (Physics2D.OverlapCircleAll(new Vector2(transform.position.x, transform.position.y), 0.2f).Length > 2)
         {
             Destroy(this.gameObject);
+            enabled = false;
         }
     }
     void Update()

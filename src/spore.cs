@@ -18,19 +18,24 @@ public class spore : MonoBehaviour
             {
                 // Inside light, any single unobstructed spot destroys the spore.
                 if(!spot.IsObjectBetweenPlantAndLightOrigin(transform.position))
+                {
                     Destroy(this.gameObject);
+                    enabled = false;
+                }
             }
             // In light, the light collider counts too, so two overlaps are allowed; outside light
             // only one, the spore itself.
             if (Physics2D.OverlapCircleAll(new Vector2(transform.position.x, transform.position.y), 0.2f).Length > 2)
             {
                 Destroy(this.gameObject);
+                enabled = false;
             }
         } 
         else
             if (Physics2D.OverlapCircleAll(new Vector2(transform.position.x, transform.position.y), 0.2f).Length > 1)
             {
                 Destroy(this.gameObject);
+                enabled = false;
             }
     }
     void Update()

@@ -22,21 +22,17 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName)
         {
-            return StartCoroutine((IEnumerator)Engine.Method(GetType(), methodName).Invoke(this, null));
+            Coroutine coroutine = StartCoroutine((IEnumerator)Engine.Method(GetType(), methodName).Invoke(this, null));
+            coroutine.name = methodName;
+            return coroutine;
         }
 
         /// <summary>
-        /// Stops only the coroutine that was started with this very enumerator.
+        /// Stops the coroutines that were started by this method name.
         /// </summary>
-        public void StopCoroutine(IEnumerator routine)
+        public void StopCoroutine(string methodName)
         {
-            foreach (Coroutine coroutine in coroutines)
-            {
-                if (coroutine.routine == routine)
-                {
-                    coroutine.done = true;
-                }
-            }
+            coroutines.ForEach(c => c.done |= c.name == methodName);
         }
 
         internal void StepCoroutines()
@@ -55,6 +51,7 @@ namespace UnityEngine
     public sealed class Coroutine
     {
         internal IEnumerator routine;
+        internal string name;
         internal bool done;
         internal int frame;
         object waitingFor;

@@ -151,6 +151,12 @@ public class JobTests : GameTest
         Assert.Equal(0.05f, Level.equilibreJauge.shroomMask.fillAmount, 3);
         Assert.Equal("10%", Level.flowerPerc.text);
         Assert.Equal("5%", Level.shroomPerc.text);
+        // After a reset the fills still run one at a time, in order.
+        Level.equilibreJauge.ResetLevel();
+        Level.GrowFlower(10);
+        Level.GrowFlower(-2);
+        Do("wait 1");
+        Assert.Equal(0.18f, Level.equilibreJauge.flowerMask.fillAmount, 3);
     }
 
     [Fact]
