@@ -25,7 +25,7 @@ public class Drag_and_Drop : MonoBehaviour
     }
     void Update()
     {
-        v2_MousePosition = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        v2_MousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         // Forces z to -1 so the obstacle draws in front.
         transform.position = new Vector3(transform.position.x, transform.position.y, -1);
         ReDragProcessing();

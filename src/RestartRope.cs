@@ -33,12 +33,9 @@ public class RestartRope : MonoBehaviour
     public void Update() {
         if (dragging)
         {
-            // Only y follows the mouse; x stays fixed.
-            Vector2 tempVector = new Vector2(draggedItemRect.position.x, Input.mousePosition.y);
-            
             // Below the threshold the rope stops following the mouse, and the black screen's alpha
             // grows as heldTime over timeToHeld.
-            if (maxPos > tempVector.y)
+            if (maxPos > Input.mousePosition.y)
             {
 
                 heldTime += Time.deltaTime;
@@ -61,6 +58,7 @@ public class RestartRope : MonoBehaviour
 
             heldTime = 0;
             
+            // Only y follows the mouse; x stays fixed.
             draggedItemRect.position = new Vector2(draggedItemRect.position.x, Input.mousePosition.y);
             
         }
