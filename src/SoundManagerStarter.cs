@@ -8,34 +8,21 @@ public class SoundManagerStarter : MonoBehaviour
 {
     [Header("AudioSources")]
     [SerializeField] private AudioSource ambiant;
-    [Header("AudioSources")]
     [SerializeField] private AudioSource menu;
-    [Header("AudioSources")]
     [SerializeField] private AudioSource flower1;
-    [Header("AudioSources")]
     [SerializeField] private AudioSource flower2;
-    [Header("AudioSources")]
     [SerializeField] private AudioSource flower3;
-    [Header("AudioSources")]
     [SerializeField] private AudioSource shroom1;
-    [Header("AudioSources")]
     [SerializeField] private AudioSource shroom2;
-    [Header("AudioSources")]
     [SerializeField] private AudioSource shroom3;
 
     [Header("AudioClips")]
     [SerializeField] private AudioClip ambiance;
-    [Header("AudioClips")]
     [SerializeField] private AudioClip victory;
-    [Header("AudioClips")]
     [SerializeField] private AudioClip bloomF;
-    [Header("AudioClips")]
     [SerializeField] private AudioClip bloomM;
-    [Header("AudioClips")]
     [SerializeField] private AudioClip deathF;
-    [Header("AudioClips")]
     [SerializeField] private AudioClip deathM;
-    [Header("AudioClips")]
     [SerializeField] private AudioClip button_smash;
 
     [Header("AudioListener (Main Camera)")]
